@@ -9,6 +9,7 @@ public class MainMenu : MonoBehaviour
 	
 	void Start () 
 	{
+		StartCoroutine(LoadGameLevel());
 	}
 	
 	/// <summary>
