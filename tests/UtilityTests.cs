@@ -16,4 +16,32 @@ public class UtilityTests : World
 		Assert.False(DCWUtils.isPointInSimpleFrustum90(eye, outside));
 		Assert.False(DCWUtils.isPointInSimpleFrustum90(eye, behind));
 	}
+
+	[Fact]
+	public void NearestVertexIsReturnedInWorldSpace()
+	{
+		GameObject quad = Make("Quad", new Vector3(10, 0, 0));
+		quad.AddComponent<MeshFilter>().mesh.vertices = new[] { new Vector3(-1, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 2, 0) };
+		Near(new Vector3(11, 0, 0), DCWUtils.NearestVertexTo(quad.transform, new Vector3(12, 0.5f, 0)));
+	}
+
+	[Fact]
+	public void PlaceObjectPutsThePointOnTheSurfaceBelowOrKeepsItOnAMiss()
+	{
+		Make("Ground").AddComponent<Collider>().bounds = new Bounds(new Vector3(0, -0.5f, 0), new Vector3(10, 1, 10));
+		Vector3 placed;
+		Assert.True(DCWUtils.PlaceObject(null, new Vector3(2, 5, 3), out placed));
+		Near(new Vector3(2, 0, 3), placed);
+		Assert.False(DCWUtils.PlaceObject(null, new Vector3(20, 5, 3), out placed));
+		Near(new Vector3(20, 5, 3), placed);
+	}
+
+	[Fact]
+	public void RendererBoundsOfATaggedObjectOrZeroWhenNone()
+	{
+		Assert.Equal(new Bounds(Vector3.zero, Vector3.zero), DCWUtils.GetRendererBoundsOfObjectByTag("Terrain"));
+		Bounds ground = new Bounds(new Vector3(1, 2, 3), new Vector3(4, 4, 4));
+		Make("Ground", Vector3.zero, "Terrain").AddComponent<Renderer>().bounds = ground;
+		Assert.Equal(ground, DCWUtils.GetRendererBoundsOfObjectByTag("Terrain"));
+	}
 }

@@ -75,7 +75,17 @@ public abstract class World : IDisposable
 		Input.touches = new UnityEngine.Touch[0];
 	}
 
-	protected static GameObject Make(string name, Vector3 position, string tag = "Untagged")
+	protected static AudioClip Clip(string name, float length)
+	{
+		AudioClip clip = new AudioClip();
+		clip.name = name;
+		clip.length = length;
+		return clip;
+	}
+
+	protected static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 1e-3f, expected + " != " + actual);
+
+	protected static GameObject Make(string name, Vector3 position = default, string tag = "Untagged")
 	{
 		GameObject made = new GameObject();
 		made.name = name;
