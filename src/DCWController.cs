@@ -204,6 +204,17 @@ public class DCWController : MonoBehaviour
 				// are ignored. Later phases follow the fingerId captured at Began.
 				if (touch.phase == TouchPhase.Began)
 				{
+					// A finger id that begins again was lifted, even if its Ended phase came
+					// while paused, so no control may still own it.
+					if (touch.fingerId == vjsFingerId)
+					{
+						vjsFingerId = -1;
+						vjsShow = false;
+					}
+					if (touch.fingerId == lookFingerId)
+					{
+						lookFingerId = -1;
+					}
 					if (touch.position.x <= screenWidth / 2)
 					{
 						if (touch.position.y <= screenHeight * 0.75)

@@ -19,6 +19,10 @@ public class WobbleCamera : MonoBehaviour
                        newProj.m10 += Mathf.Sin(Time.time * ySpeed) * strength;
                        camera.projectionMatrix = newProj;
                }
+               else
+               {
+                       camera.projectionMatrix = originalProjection;
+               }
        }
 
        public void Awake()

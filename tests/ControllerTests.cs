@@ -18,7 +18,7 @@ public class ControllerTests : World
 	}
 
 	[Fact]
-	public void JoystickIgnoresTheTopQuarterAndHidesWhilePaused()
+	public void JoystickIgnoresTheTopQuarterHidesWhilePausedAndLetsGoOfAFingerLiftedThen()
 	{
 		Touch(0, TouchPhase.Began, 100, 400);
 		Assert.False(controller.vjsBackgroundGUITexture.enabled);
@@ -31,6 +31,11 @@ public class ControllerTests : World
 		Touch(1, TouchPhase.Moved, 100, 300);
 		Assert.False(controller.vjsBackgroundGUITexture.enabled);
 		Near(new Vector3(0, 1, 0), player.transform.position);
+		Touch(1, TouchPhase.Ended, 100, 300);
+		controller.gameManager.currentMode = GameManager.GameMode.Running;
+		Touch(1, TouchPhase.Began, 600, 300);
+		Touch(1, TouchPhase.Moved, 600, 300, 2.5f, 0);
+		Assert.Equal(30f, player.transform.rotation.eulerAngles.y, 3);
 	}
 
 	[Fact]
