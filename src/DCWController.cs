@@ -164,18 +164,18 @@ public class DCWController : MonoBehaviour
 	{
     	GameObject go = new GameObject();
 		go.name = name;
-		GUITexture step1    = go.AddComponent<GUITexture>();
-		DontDestroyOnLoad(step1);
-	    step1.texture        = texture;
-		step1.transform.position = Vector3.zero;
-		step1.transform.localScale = Vector3.zero;
-		Rect step2          = new Rect();
-		step2.x             = 0;
-		step2.y             = 0;
-		step2.width         = texture.width;
-		step2.height        = texture.height;
-		step1.pixelInset    = step2;
-		return step1;
+		GUITexture guiTexture = go.AddComponent<GUITexture>();
+		DontDestroyOnLoad(guiTexture);
+	    guiTexture.texture = texture;
+		guiTexture.transform.position = Vector3.zero;
+		guiTexture.transform.localScale = Vector3.zero;
+		Rect inset          = new Rect();
+		inset.x             = 0;
+		inset.y             = 0;
+		inset.width         = texture.width;
+		inset.height        = texture.height;
+		guiTexture.pixelInset = inset;
+		return guiTexture;
 	}
 
 	void Update() 
