@@ -424,13 +424,13 @@ public class DCWController : MonoBehaviour
 		case TouchPhase.Began:
 			startTouchPosition = touch.position;
 			SetVJSBackgroundPosition(touch.position);
-			SetJVSStickPoistion(touch.position);
+			SetVJSStickPosition(touch.position);
 			vjsFingerId = touch.fingerId;
 			vjsShow = true;
 			break;
 	
 		case TouchPhase.Moved:
-			SetJVSStickPoistion(touch.position);
+			SetVJSStickPosition(touch.position);
 			vjsShow = true;
 			break;
 			
@@ -458,7 +458,7 @@ public class DCWController : MonoBehaviour
     }
  
 
-   void SetJVSStickPoistion(Vector2 pos) 
+   void SetVJSStickPosition(Vector2 pos) 
    {
 		pos = GetConstrainedPosition(startTouchPosition, pos);
        stickPosition.x = (pos.x - vjsCenter.x) / screenWidth; 
@@ -531,10 +531,10 @@ public class DCWController : MonoBehaviour
            {           	
            		continue;
            }
-           Vector3 objPos2 = Camera.main.WorldToScreenPoint(obj.transform.position);
-           float sqrDist = (objPos2 - screenCenter).sqrMagnitude;
+           Vector3 screenPos = Camera.main.WorldToScreenPoint(obj.transform.position);
+           float sqrDist = (screenPos - screenCenter).sqrMagnitude;
            
-           Debug.Log(obj.name + " " + objPos2);
+           Debug.Log(obj.name + " " + screenPos);
            Debug.Log(sqrDist + ", " + nearestDistance);
            if (sqrDist < nearestDistance && sqrDist < interactiveDistance * interactiveDistance)
            {
