@@ -20,8 +20,8 @@ public class FPSIndicator : MonoBehaviour
 
     void OnGUI()
     {
-        Rect labelRext = new Rect(10, Screen.height - 50, 100, 50);
-        GUILayout.BeginArea(labelRext);
+        Rect labelRect = new Rect(10, Screen.height - 50, 100, 50);
+        GUILayout.BeginArea(labelRect);
         GUILayout.Box(fpsString);
         GUILayout.EndArea();
     }

@@ -17,7 +17,7 @@ public class GLEffects : MonoBehaviour {
 		Debug.Log("OnStart");
 	
 		// Aspect ratio, so the texture tiles rather than stretches; 1920x1080 gives about 1.78.
-		texCoordWidth = (float)Screen.width / (float)Screen.height;
+		texCoordWidth = (float)Screen.width / Screen.height;
 		volume = 0.0f;		
 	}
 	
